@@ -62,7 +62,7 @@ public class LevelSpawner : MonoBehaviour
 	{
 		
 		string levelName = "lvl" + 21;
-		levelDef = Resources.Load ("LevelDetails/" + levelName, typeof(GameObject)).GetComponent<LevelDetails> ();
+		levelDef = (Resources.Load ("LevelDetails/" + levelName, typeof(GameObject)) as GameObject).GetComponent<LevelDetails> ();
 		int zhijian = 0;
 		foreach (GangstersData gangster in levelDef.gangsters) {
 			zhijian += 3;
@@ -79,7 +79,7 @@ public class LevelSpawner : MonoBehaviour
 	void Spawning ()
 	{
 		// Level N must exist as Resources/LevelDetails/lvlN with a LevelDetails component.
-		levelDef = Resources.Load ("LevelDetails/" + "lvl" + Constants.selectedLevel, typeof(GameObject)).GetComponent<LevelDetails> ();
+		levelDef = (Resources.Load ("LevelDetails/" + "lvl" + Constants.selectedLevel, typeof(GameObject)) as GameObject).GetComponent<LevelDetails> ();
 		Player [Constants.selectedCharacter].SetActive (true);
 		Player [Constants.selectedCharacter].transform.position = levelDef.player.position;
 		Player [Constants.selectedCharacter].transform.rotation = levelDef.player.rotation;
