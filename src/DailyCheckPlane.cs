@@ -50,6 +50,7 @@ public class DailyCheckPlane : MonoBehaviour
 		reviceButton = base.transform.Find("Bg/bottomButton").GetComponent<Button>();
 		reviceButton.onClick.AddListener(OnSignClick);
 		doublereviceButton = base.transform.Find("Bg/DoubleButton").GetComponent<Button>();
+		doublereviceButton.onClick.AddListener(OnSignClick2);
 		reviceText = reviceButton.transform.GetChild(0).GetComponent<Text>();
 		string path = "UI/CheckOK";
 		OkImg = (Resources.Load(path, typeof(Sprite)) as Sprite);

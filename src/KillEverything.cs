@@ -89,7 +89,7 @@ public class KillEverything : MonoBehaviour
 			if (PlayerPrefs.GetInt ("Ordinary") == 1 || PlayerPrefs.GetInt ("Ultimate") == 1 || PlayerPrefs.GetInt ("UltimateIndex") == 1 || PlayerPrefs.GetInt ("3Ultimate") == 1) {
 				if (Constants.selectedCharacter == 1) {
 					other.GetComponent<HealthController> ().HealthDeduct (90f, "Enemy");
-				} else if (Constants.selectedCharacter == 1) {
+				} else if (Constants.selectedCharacter == 2) {
 					other.GetComponent<HealthController> ().HealthDeduct (170f, "Enemy");
 				} else {
 					other.GetComponent<HealthController> ().HealthDeduct (120f, "Enemy");
@@ -98,7 +98,7 @@ public class KillEverything : MonoBehaviour
 			} else {
 				if (Constants.selectedCharacter == 1) {
 					other.GetComponent<HealthController> ().HealthDeduct (70f, "Enemy");
-				} else if (Constants.selectedCharacter == 1) {
+				} else if (Constants.selectedCharacter == 2) {
 					other.GetComponent<HealthController> ().HealthDeduct (150f, "Enemy");
 				} else {
 					other.GetComponent<HealthController> ().HealthDeduct (100f, "Enemy");

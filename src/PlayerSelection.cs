@@ -24,6 +24,7 @@ public class PlayerSelection : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        Constants.selectedCharacter = characterNo - 1;
         // Visibility is reapplied every frame from characterNo, so the buttons only change the
         // number.
         if (characterNo == 1)
