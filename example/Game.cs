@@ -13,8 +13,7 @@ public static class Game
 
 	public static void Main(string[] args)
 	{
-		PlayerPrefs.File = args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Program", "playerprefs.txt");
-		Start(PlayerPrefs.File);
+		Start(args.Length > 0 ? args[0] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Program", "playerprefs.txt"));
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
