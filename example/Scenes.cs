@@ -392,6 +392,8 @@ public static class Scenes
 		ins.text = Txt("InstructionText", Ui("InstructionPanel", hud).transform);
 		ins.gamescreen = h.gameplayUI;
 		ins.controlFreakUI = h.controlFreakUI;
+		// An untouched inspector array: empty, not null (free roam never sets it).
+		ins.mainString = new string[0];
 
 		// The three characters, all hidden until LevelSpawner places the chosen one.
 		GameObject[] players = Enumerable.Range(1, 3).Select(Player).ToArray();

@@ -71,11 +71,13 @@ namespace UnityEngine
 		// Registers an asset under a Resources path; a registered game object leaves the scene.
 		public static void Register(string path, Object asset)
 		{
-			if (asset is GameObject g)
-			{
-				foreach (GameObject o in Tree(g)) o.isAsset = true;
-			}
+			if (asset is GameObject g) MarkAsset(g);
 			resources[path] = asset;
+		}
+
+		internal static void MarkAsset(GameObject g)
+		{
+			foreach (GameObject o in Tree(g)) o.isAsset = true;
 		}
 
 		internal static Object Resource(string path)

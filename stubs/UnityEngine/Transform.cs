@@ -31,6 +31,8 @@ namespace UnityEngine
 				parentTransform = value;
 				if (value != null) value.children.Add(this);
 			});
+			// A child placed under an asset belongs to the asset, as in a prefab.
+			if (value != null && value.go.isAsset) Engine.MarkAsset(go);
 			position = p;
 			rotation = r;
 		}
