@@ -435,7 +435,8 @@ public static class Scenes
 		Btn("Join", seller.NPCPanel.transform, seller.OnText);
 		Btn("GiveUp", seller.NPCPanel.transform, seller.Onfangqi);
 		Npc("NPC_Selling1", 2, true, 100, -300);
-		Body(Obj("MissilePos", null, true, 124, 10, -300), 1f, true);
+		// On the route's first leg: a leg is walked for 6 s at 3 units a second.
+		Body(Obj("MissilePos", null, true, 118, 10, -300), 1f, true);
 		Npc("NPC_Selling4", 3, true, 60, -340);
 		Companion("IronMan", 4, 60, 12.57f, -332);
 		h.ElvesList.Add(Companion("TreatmentElves", 2));
@@ -475,7 +476,8 @@ public static class Scenes
 	{
 		GameObject g = Obj("Player" + n, null, false);
 		g.tag = "Player";
-		Body(g, 0.5f);
+		// Reaches chest height (y + 1), where bullets aim.
+		Body(g, 1f);
 		g.AddComponent<Rigidbody>();
 		g.AddComponent<Animator>().runtimeAnimatorController = Controller("Grounded");
 		g.AddComponent<AudioSource>();
