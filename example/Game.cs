@@ -75,13 +75,7 @@ public static class Game
 	// The scene object of that name, a shown one first.
 	public static GameObject Find(string name)
 	{
-		GameObject[] all = UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).Where(g => g.name == name).ToArray();
-		return all.FirstOrDefault() ?? Hidden(name);
-	}
-
-	static GameObject Hidden(string name)
-	{
-		return Engine.SceneObjects.FirstOrDefault(g => g.name == name);
+		return Engine.SceneObjects.Where(g => g.name == name).OrderBy(g => !g.activeInHierarchy).FirstOrDefault();
 	}
 
 	static GameObject Need(string name)

@@ -95,14 +95,20 @@ namespace UnityEngine
 			if (building == 0) AwakeAll(components.ToList());
 		}
 
-		public static void LoadScene(string name)
+		// Destroys these objects and drops every pending coroutine, invoke, destroy and contact.
+		static void Unload(IEnumerable<GameObject> gone)
 		{
-			foreach (GameObject o in objects.Where(o => !o.isAsset).ToList()) Kill(o);
+			foreach (GameObject o in gone.ToList()) Kill(o);
 			coroutines.Clear();
 			timers.Clear();
 			doomed.Clear();
 			Physics.Forget();
 			Prune();
+		}
+
+		public static void LoadScene(string name)
+		{
+			Unload(objects.Where(o => !o.isAsset));
 			SceneName = name;
 			Print("scene " + name + " loaded");
 			Build(() => SceneBuilder?.Invoke(name));
@@ -113,13 +119,8 @@ namespace UnityEngine
 		// Clears everything, for a fresh start (tests).
 		public static void Reset()
 		{
-			foreach (GameObject o in objects.ToList()) Kill(o);
+			Unload(objects);
 			resources.Clear();
-			coroutines.Clear();
-			timers.Clear();
-			doomed.Clear();
-			Physics.Forget();
-			Prune();
 			PlayerPrefs.Clear();
 			pendingScene = null;
 			SceneName = null;
