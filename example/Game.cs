@@ -104,17 +104,22 @@ public static class Game
 	public static string Show(string name)
 	{
 		GameObject g = Need(name);
-		string s = g.name + (g.activeInHierarchy ? " shown" : " hidden") + " at " + g.transform.position;
+		string s = g.name + (g.activeInHierarchy ? " shown" : " hidden") + " at " + g.transform.position + ", rotation " + g.transform.eulerAngles;
+		if (g.transform.localScale != Vector3.one) s += ", scale " + g.transform.localScale;
 		Text text = g.GetComponent<Text>();
 		Image image = g.GetComponent<Image>();
 		HealthController health = g.GetComponent<HealthController>();
 		EnemyAiNew enemy = g.GetComponent<EnemyAiNew>();
 		Elves elves = g.GetComponent<Elves>();
+		Camera camera = g.GetComponent<Camera>();
+		Animator animator = g.GetComponent<Animator>();
 		if (text != null) s += ", text \"" + text.text + "\"";
 		if (image != null) s += ", fill " + image.fillAmount.ToString(CultureInfo.InvariantCulture);
 		if (health != null) s += ", health " + health.power.ToString(CultureInfo.InvariantCulture);
 		if (enemy != null) s += ", health " + enemy.power.ToString(CultureInfo.InvariantCulture);
 		if (elves != null) s += ", hp " + elves.Hp;
+		if (camera != null) s += ", field of view " + camera.fieldOfView.ToString(CultureInfo.InvariantCulture);
+		if (animator != null) s += ", animator speed " + animator.speed.ToString(CultureInfo.InvariantCulture);
 		return s;
 	}
 }

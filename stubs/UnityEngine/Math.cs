@@ -168,7 +168,8 @@ namespace UnityEngine
 		static float Wrap(float a)
 		{
 			a %= 360f;
-			return a < 0 ? a + 360f : a;
+			// Abs turns -0 into 0.
+			return a < 0 ? a + 360f : Math.Abs(a);
 		}
 
 		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
