@@ -63,7 +63,7 @@ public class FightTests : Play
 		Assert.True(e.isDead);
 		Assert.Equal(110, GameData.GetRewardCoin());
 		Assert.Equal(1, PlayerPrefs.GetInt("DeadEnemy"));
-		Assert.False(e.GetComponent<bl_MiniMapItem>());
+		Assert.False(e.GetComponent<bl_MiniMapItem>().markerShown);
 	}
 
 	[Fact]
@@ -94,6 +94,7 @@ public class FightTests : Play
 	{
 		GameObject p = Level(1, 0, "1");
 		Assert.True(p.transform.position == new Vector3(188.78f, 10.57f, -293.94f));
+		Assert.True(Find("CameraRig").transform.position == p.transform.position);
 		Assert.Empty(All("Enemy(Clone)"));
 		Assert.True(On("GameplayUI"));
 		for (int i = 1; i < 10; i++) Do("touch Fist Car" + i);

@@ -13,7 +13,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 namespace UnityStandardAssets.Cameras
 {
 	// The scene's camera follower: FindAndTargetPlayer(1) follows the player, 2 and 3 the scene's
-	// other targets.
+	// other targets. With no target it follows the shown Player-tagged object.
 	public class AbstractTargetFollower : MonoBehaviour
 	{
 		public static AbstractTargetFollower inis;
@@ -32,6 +32,7 @@ namespace UnityStandardAssets.Cameras
 
 		void Update()
 		{
+			if (m_Target == null && GameObject.FindGameObjectWithTag("Player") != null) FindAndTargetPlayer(1);
 			if (m_Target != null) transform.position = m_Target.position;
 		}
 	}

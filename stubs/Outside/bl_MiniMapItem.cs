@@ -3,9 +3,13 @@ using UnityEngine;
 
 public class bl_MiniMapItem : MonoBehaviour
 {
-	// Removes the marker from the map, that is, this item.
+	public bool markerShown = true;
+
+	// Takes the marker off the map and keeps the item; a second call does nothing.
 	public void DestroyItem(bool inmediate)
 	{
-		Destroy(this);
+		if (!markerShown) return;
+		markerShown = false;
+		Engine.Print(name + " marker removed from the minimap");
 	}
 }
