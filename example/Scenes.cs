@@ -76,12 +76,13 @@ public static class Scenes
 		return new RuntimeAnimatorController { defaultState = defaultState, animationClips = clips };
 	}
 
-	// The shooters' attack clip fires NewEvent("end") halfway through each loop.
+	// The shooters' attack clip fires NewEvent("end") halfway through each loop; death takes over.
 	static RuntimeAnimatorController ShooterController()
 	{
+		AnimationClip death = new AnimationClip { name = "death", condition = "deathbool", length = 1f };
 		AnimationClip attack = new AnimationClip { name = "attack", condition = "attackbool", length = 1f };
 		attack.AddEvent(new AnimationEvent { functionName = "NewEvent", stringParameter = "end", time = 0.5f });
-		return Controller("idle", attack);
+		return Controller("idle", death, attack);
 	}
 
 	// --- Resources and prefabs ---
@@ -182,7 +183,8 @@ public static class Scenes
 	{
 		GameObject g = Obj(name);
 		g.tag = "Enemy";
-		Body(g, 0.5f);
+		// Reaches chest height (y + 1), where bullets aim.
+		Body(g, 1f);
 		g.AddComponent<Animator>();
 		g.AddComponent<bl_MiniMapItem>();
 		g.AddComponent<AudioSource>();
@@ -491,8 +493,8 @@ public static class Scenes
 		g.AddComponent<Quantao>();
 		g.AddComponent<ThirdPersonCharacter>();
 		g.AddComponent<CarLift>();
-		// The punching hand.
-		GameObject fist = Obj("Fist", g.transform, true, 0, 1, 1);
+		// The punching hand, raised above an enemy's body.
+		GameObject fist = Obj("Fist", g.transform, true, 0, 1.6f, 1);
 		Body(fist, 0.5f, true);
 		fist.AddComponent<KillEverything>().CarExplosion = fist.AddComponent<AudioSource>();
 		return g;

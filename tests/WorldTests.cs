@@ -120,6 +120,8 @@ public class WorldTests : Play
 		GameObject b = Find("Zibaozidan");
 		Do("wait 0.12");
 		Assert.True(Vector3.Distance(b.transform.position, Find("Enemy(Clone)").transform.position + Vector3.up) < 1.2f);
+		Do("wait 0.2");
+		Assert.Equal(80, Hp("Enemy(Clone)"));
 		Do("wait 111");
 		Assert.NotNull(Find("LastEnemy"));
 		Do("wait 0.5");
@@ -150,6 +152,9 @@ public class WorldTests : Play
 		Assert.Equal(700, Ai("Shooter"));
 		Punch("Shooter", 7);
 		Assert.Equal(0, Ai("Shooter"));
+		float hp = Hp("Player1");
+		Do("wait 2");
+		Assert.Equal(hp, Hp("Player1"));
 		Assert.True(Hudscript.inst.TreeAttackBool);
 		Punch("LastEnemy", 8);
 		Punch("Tank", 8);
