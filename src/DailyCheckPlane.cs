@@ -51,6 +51,7 @@ public class DailyCheckPlane : MonoBehaviour
 		reviceButton.onClick.AddListener(OnSignClick);
 		doublereviceButton = base.transform.Find("Bg/DoubleButton").GetComponent<Button>();
 		doublereviceButton.onClick.AddListener(OnSignClick2);
+		doublereviceButton.onClick.AddListener(delegate { doublereviceButton.gameObject.SetActive(false); });
 		reviceText = reviceButton.transform.GetChild(0).GetComponent<Text>();
 		string path = "UI/CheckOK";
 		OkImg = (Resources.Load(path, typeof(Sprite)) as Sprite);

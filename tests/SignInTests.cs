@@ -27,7 +27,7 @@ public class SignInTests : Play
 		Assert.Equal(1100, Coins);
 		Assert.Equal(1, PlayerPrefs.GetInt("SignNum"));
 		Assert.Equal("CheckOK", Find("1").transform.GetChild(2).GetComponent<Image>().sprite.name);
-		Do("click DoubleButton");
+		Do("click DoubleButton", "click DoubleButton");
 		Assert.Equal(3100, Coins);
 		TimeSpan left = TimeSpan.Parse(Get<Text>("Label").text);
 		Assert.InRange((DateTime.Today.AddDays(1) - DateTime.Now - left).TotalSeconds, -2, 2);
