@@ -18,8 +18,6 @@ public class FightTests : Play
 		return Object.FindObjectsOfType(typeof(HealthController)).Cast<HealthController>().Where(h => h.name == n).ToArray();
 	}
 
-	static bool On(string n) { return Find(n).activeInHierarchy; }
-
 	// A punch: the fist leaves, then lands on h; returns the damage.
 	static float Hit(HealthController h)
 	{

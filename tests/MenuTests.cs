@@ -6,8 +6,6 @@ public class MenuTests : Play
 {
 	string Out { get { return screen.ToString(); } }
 
-	static bool On(string n) { return Find(n).activeInHierarchy; }
-
 	static GameObject Kid(string n, int i) { return Find(n).transform.GetChild(i).gameObject; }
 
 	static void Menu(params string[] clicks)

@@ -39,6 +39,8 @@ public abstract class Play
 
 	protected static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
 
+	protected static bool On(string name) { return Find(name).activeInHierarchy; }
+
 	// Straight into a scene, as its loader would hand over.
 	protected static void Load(string scene)
 	{

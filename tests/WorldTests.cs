@@ -12,8 +12,6 @@ public class WorldTests : Play
 
 	static int N(string n) { return Engine.SceneObjects.Count(o => o.name == n); }
 
-	static bool On(string n) { return Find(n).activeInHierarchy; }
-
 	// The glove panel's entries that are shown.
 	static string Shown()
 	{
