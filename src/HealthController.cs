@@ -56,8 +56,8 @@ public class HealthController : MonoBehaviour
         Constants.enemiesKilled++;
         yield return new WaitForSeconds(3);
         // The level completes only when the kill count equals the total, checked 3 s after the
-        // kill. Escape levels never complete here.
-        if (Constants.enemiesKilled == Constants.totalEnemies && !Constants.isEscapeLevel)
+        // kill, and only once. Escape levels never complete here.
+        if (Constants.enemiesKilled == Constants.totalEnemies && !Constants.isEscapeLevel && !Constants.levelComplete)
         {//判断只有杀戮模式时才添加奖励
             Constants.levelComplete = true;
             hud.isLevelEnd = true;
@@ -79,7 +79,8 @@ public class HealthController : MonoBehaviour
         if (isHit)
         {
             // With a fire upgrade, "Enemy" damage ticks another 2 every second until power reaches
-            // 0. continuedHP sets isHit itself, so the ticks pass the cooldown.
+            // 0; a new hit restarts the one chain. continuedHP sets isHit itself, so the ticks pass
+            // the cooldown.
             if (r == "Enemy")//敌人受伤
             {
                
@@ -89,6 +90,7 @@ public class HealthController : MonoBehaviour
                 {
                     if (power > 0)
                     {
+                        CancelInvoke("continuedHP");
                         Invoke("continuedHP", 1.0f);
                     }
                 }
@@ -188,7 +190,7 @@ public class HealthController : MonoBehaviour
                     Constants.levelComplete = true;//可以理解为判断是否已经过关级关卡未结束
                     StartCoroutine(PlayerGap());//开启失败后奖励系统
                 }
-                else
+                else if (!isPlayer)
                 {
                     hud.reward += reward;//直接加结算
                     healthBar.SetActive(false);

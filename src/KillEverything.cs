@@ -31,7 +31,7 @@ public class KillEverything : MonoBehaviour
 
 	/// <summary>
 	/// Each enabled glove flag adds 1, or 0.5 when its double flag is set, so one hit can add
-	/// several steps. At 150 the gloves are destroyed and the counter restarts.
+	/// several steps. At 150 or more the gloves are destroyed and the counter restarts.
 	/// </summary>
 	void Durable ()
 	{
@@ -71,8 +71,8 @@ public class KillEverything : MonoBehaviour
 			Hudscript.inst.durableNumberPanel.SetActive (true);
 			Hudscript.inst.durableNumberText.text = Hudscript.durableIndex.ToString () + "/150";
 		}
-		// Checked only after all four increments have been applied.
-		if (Hudscript.durableIndex == 150) {
+		// Checked only after all four increments have been applied, so it may pass 150.
+		if (Hudscript.durableIndex >= 150) {
 			Hudscript.inst.quantaoDestroy ();
 			Hudscript.durableIndex = 0;
 			Hudscript.inst.durableNumberPanel.SetActive (false);

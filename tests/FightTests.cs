@@ -137,6 +137,13 @@ public class FightTests : Play
 		Assert.Equal(0f, Hudscript.durableIndex);
 		Assert.False(On("DurablePanel"));
 		Assert.Equal(100f, Hit("Gangster(Clone)"));
+		// Two gloves step past 150 at once.
+		PlayerPrefs.SetInt("QuantaoThunder", 1);
+		PlayerPrefs.SetInt("QuantaoTreatment", 1);
+		Hudscript.durableIndex = 149;
+		Hit("Gangster(Clone)");
+		Assert.Equal(0, PlayerPrefs.GetInt("QuantaoThunder"));
+		Assert.Equal(0f, Hudscript.durableIndex);
 		// New armour: the bomber's 49 is halved, and the 150th hit breaks it.
 		PlayerPrefs.SetInt("QuantaoArmor", 1);
 		Do("move Bomber 0 11 8", "wait 3");
@@ -181,10 +188,17 @@ public class FightTests : Play
 		Hit("Gangster(Clone)");
 		Wait(1);
 		Hit("Gangster(Clone)");
+		// Two kills 1 s apart pay the level reward once.
+		int coins = GameData.GetRewardCoin();
 		Wait(7.2f);
+		Assert.Equal(coins + Get<Hudscript>("HUD").levelReward, GameData.GetRewardCoin());
 		Assert.Equal(6, GameData.GetCurrentLevel());
 		Assert.Equal(2, GameData.GetCurrentMission());
 		Assert.False(On("LevelFailed"));
+		// A death after the win is no kill and keeps the player.
+		Get<HealthController>("Player3").HealthDeduct(100);
+		Wait(3.1f);
+		Assert.NotNull(Find("Player3"));
 	}
 
 	[Fact]

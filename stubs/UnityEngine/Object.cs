@@ -193,6 +193,10 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this); }
 
+		public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
+
+		public bool IsInvoking(string methodName) { return Engine.timers.Exists(t => t.owner == this && t.method == methodName); }
+
 		public static void print(object message) { Debug.Log(message); }
 	}
 
