@@ -152,6 +152,7 @@ public class DailyCheckPlane : MonoBehaviour
 				PlayerPrefs.DeleteKey("SignNum");
 				signNum = 0;
 			}
+			isShowTime = false;
 			reviceText.fontSize = 25;
 			reviceText.text = "领取";
 			reviceButton.interactable = true;
@@ -171,6 +172,12 @@ public class DailyCheckPlane : MonoBehaviour
 			// This counts down to midnight after the last claim. For example, a claim at 21:30
 			// checked at 22:00 shows 02:00:00. Only hours, minutes and seconds are shown.
 			Interval = lastDay.AddDays(1.0).Date - DateTime.Now;
+			// Past midnight the new day can be claimed.
+			if (Interval.Ticks <= 0)
+			{
+				OnEnable();
+				return;
+			}
 			reviceText.text = $"{Interval.Hours:D2}:{Interval.Minutes:D2}:{Interval.Seconds:D2}";
 		}
 	}

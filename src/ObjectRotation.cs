@@ -29,11 +29,11 @@ public class ObjectRotation : MonoBehaviour
             }
             if (y == true)
             {
-                transform.Rotate(transform.rotation.x, speed * Time.deltaTime, transform.rotation.z);
+                transform.Rotate(0, speed * Time.deltaTime, 0);
             }
             if (z == true)
             {
-                transform.Rotate(transform.rotation.x, transform.rotation.y, speed * Time.deltaTime);
+                transform.Rotate(0, 0, speed * Time.deltaTime);
             }
         }
     }

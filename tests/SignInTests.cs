@@ -42,6 +42,8 @@ public class SignInTests : Play
 		Assert.False(Claim.interactable);
 		Open(1, 1);
 		Assert.True(Claim.interactable);
+		Wait(0.1f);
+		Assert.Equal("领取", Get<Text>("Label").text);
 		Open(1, 0);
 		Assert.False(Claim.interactable);
 		Open(0, 1);
@@ -94,9 +96,13 @@ public class SignInTests : Play
 		Wait(2.9f);
 		Assert.Equal(60f, cam.fieldOfView);
 		Assert.Equal(y + 261f, coin.eulerAngles.y, 1);
+		// a tilted coin spins about its own up axis
+		coin.rotation = Quaternion.Euler(0, 0, 30);
+		Vector3 up = coin.up;
 		Assert.Equal(0.855f, cover.fillAmount, 3);
 		Assert.Equal(1.5f, Get<Animator>("Player2").speed);
 		Wait(1.3f);
+		Assert.Equal(0f, Vector3.Angle(up, coin.up), 1);
 		Assert.Equal(2f, cam.fieldOfView);
 		Assert.InRange(Vector3.Angle(cam.transform.forward, Find("Player1").transform.position - cam.transform.position), 0f, 1f);
 		// the last drain step, skipping 20 s of frames
