@@ -147,9 +147,8 @@ public class Elves : MonoBehaviour
 					{
 						base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
 					}
-					// This runs every frame while an enemy exists. Each call schedules another
-					// AttackEnemy 0.5 s later, so once the first delay has passed, hits land every
-					// frame.
+					// This runs every frame while an enemy exists; one AttackEnemy waits 0.5 s at a
+					// time.
 					CircleRange(Enemy, 0f, 20f);
 				}
 			}
@@ -178,7 +177,7 @@ public class Elves : MonoBehaviour
 					anim.SetBool("attack", false);
 					anim.SetBool("run", true);
 				}
-				AttackSystem.GetComponent<ParticleSystem>().Play(false);
+				AttackSystem.GetComponent<ParticleSystem>().Stop();
 				base.transform.LookAt(new Vector3(PosX, Player.transform.position.y + 2f, Player.transform.position.z + 2f));
 				float num6 = Vector3.Distance(base.transform.position, Player.transform.position);
 				if (num6 >= 7f)
@@ -257,7 +256,10 @@ public class Elves : MonoBehaviour
 			{
 				anim.SetBool("attack", true);
 			}
-			Invoke("AttackEnemy", 0.5f);
+			if (!IsInvoking("AttackEnemy"))
+			{
+				Invoke("AttackEnemy", 0.5f);
+			}
 		}
 	}
 

@@ -76,6 +76,7 @@ public class EnemyAI : MonoBehaviour
 			else
 			{
 				anim.SetBool("isAttacking", false);
+				anim.SetBool("isRunning", false);
 				anim.SetBool("isIdle", true);
 			}
 		}

@@ -107,10 +107,14 @@ public class EnemyAiNew : MonoBehaviour {
                     {
                         anim.SetBool("attackbool", true);//这是会如果这个前提设置不好会报错
                         // The event goes on the controller's first clip, whichever state that is,
-                        // and names NewEvent as its handler.
+                        // and names NewEvent as its handler. Each enemy adds it once.
                         clip = anim.runtimeAnimatorController.animationClips[0];
                         evt.functionName = "NewEvent";
-                        clip.AddEvent(evt);//将事件添加到每个动画选择文件中
+                        if (!IsAttack)
+                        {
+                            IsAttack = true;
+                            clip.AddEvent(evt);//将事件添加到每个动画选择文件中
+                        }
                     }
                 }               
             }
@@ -231,7 +235,11 @@ public class EnemyAiNew : MonoBehaviour {
                         anim.SetBool("attackbool",true);
                         clip = anim.runtimeAnimatorController.animationClips[0];
                         evt.functionName = "NewEvent";
-                        clip.AddEvent(evt);//将事件添加到每个动画选择文件中
+                        if (!IsAttack)
+                        {
+                            IsAttack = true;
+                            clip.AddEvent(evt);//将事件添加到每个动画选择文件中
+                        }
                     }
                 }
                 else

@@ -180,7 +180,7 @@ public class Helicopter : MonoBehaviour
         else if (collision.gameObject.layer == 8)//射击
         {
             //射击引发特效并且减少血量
-            if (isDestruction)
+            if (isDestruction && !isSuccess)
             {
                 isSuccess = true;
                 transform.Rotate(0, 0, 0);//////
@@ -192,7 +192,7 @@ public class Helicopter : MonoBehaviour
         }
         else if (collision.gameObject.layer == 12)//引擎
         {
-            if (isDestruction)
+            if (isDestruction && !isSuccess)
             {
                 isSuccess = true;
                 transform.Rotate(0, 0, 0);

@@ -55,8 +55,11 @@ public class Missile: MonoBehaviour
 
 	private void Explode()
 	{
-		// The target takes 5 damage even when the missile explodes on timeout.
-		Target.GetComponent<HealthController>().HealthDeduct(5, string.Empty);
+		// The target, while it exists, takes 5 damage even when the missile explodes on timeout.
+		if (Target != null)
+		{
+			Target.GetComponent<HealthController>().HealthDeduct(5, string.Empty);
+		}
 		foreach (var collider in GetComponents<Collider>())
 		{
 			//碰撞体禁用
@@ -90,7 +93,7 @@ public class Missile: MonoBehaviour
 		} 
 
 		//预测目标位子的位移方向 (首上升段追踪)
-		Vector3 targetDir = (lifeTime < AccelerationPeriod) && Target != null
+		Vector3 targetDir = (lifeTime < AccelerationPeriod) || Target == null
 			                  ? Vector3.up
 			                  : (Target.position - this.transform.position).normalized;
 

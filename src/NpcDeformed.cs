@@ -137,7 +137,7 @@ public class NpcDeformed : MonoBehaviour
 
     public void HealthDeduct(float damage, string r = "")
     {
-        if (power == 0)
+        if (power <= 0)
         {
             return;
         }

@@ -108,6 +108,7 @@ public class WorldTests : Play
 		Do("wait 0.4");
 		Assert.Equal(0, N("TrueBullet(Clone)"));
 		Assert.Equal(98, Hp("Player1"));
+		Assert.Single(Get<Animator>("Shooter").runtimeAnimatorController.animationClips[0].events);
 	}
 
 	[Fact]
@@ -120,6 +121,7 @@ public class WorldTests : Play
 		Assert.True(Vector3.Distance(b.transform.position, Find("Enemy(Clone)").transform.position + Vector3.up) < 1.2f);
 		Do("wait 0.2");
 		Assert.Equal(80, Hp("Enemy(Clone)"));
+		Assert.Single(Get<Animator>("LastEnemy").runtimeAnimatorController.animationClips[0].events);
 		Do("wait 111");
 		Assert.NotNull(Find("LastEnemy"));
 		Do("wait 0.5");
@@ -177,6 +179,18 @@ public class WorldTests : Play
 	}
 
 	[Fact]
+	public void MissileOutlivesThePlayer()
+	{
+		Level(1);
+		Do("move Player1 116 16 -300", "wait 5.6");
+		Assert.Equal(1, N("Missile(Clone)"));
+		Object.Destroy(Find("Player1"));
+		Do("wait 9");
+		Assert.Equal(0, N("Missile(Clone)"));
+		Assert.DoesNotContain("Exception in Missile", screen.ToString());
+	}
+
+	[Fact]
 	public void IronManTurnsFriendWhenSellerDies()
 	{
 		Level(1);
@@ -203,7 +217,7 @@ public class WorldTests : Play
 		Do("touch Shot Helicopter", "touch Player1 Helicopter", "move Player1 0 10 0", "wait 0.5");
 		Assert.Equal(2, PlayerPrefs.GetInt("FellingHelicopter"));
 		Assert.True(Find("Helicopter").transform.position.y < 21);
-		Do("touch EngineHit Helicopter");
+		Do("touch EngineHit Helicopter", "move EngineHit 0 0 0", "touch EngineHit Helicopter", "move Shot 0 0 0", "touch Shot Helicopter");
 		Assert.Equal(3, PlayerPrefs.GetInt("FellingHelicopter"));
 	}
 
@@ -228,6 +242,11 @@ public class WorldTests : Play
 	public void BookStartsWalkerInFreeRoam()
 	{
 		Level(1, 0, "1");
+		// The walker and its way points may stand under a moved parent.
+		Transform path = new GameObject("Path").transform;
+		path.position = new Vector3(-1, 0, 0);
+		Find("Walker").transform.parent = path;
+		for (int i = 1; i <= 12; i++) Find("WayPoint" + i).transform.parent = path;
 		Do("touch Player1 Book", "wait 1");
 		Assert.Null(Find("Book"));
 		Assert.Equal("Walker", AbstractTargetFollower.inis.m_Target.name);

@@ -86,7 +86,7 @@ namespace UnityStandardAssets.Cameras
 		void MovePoints ()
 		{
 			float step = speed * Time.deltaTime;
-			gameObject.transform.localPosition = Vector3.MoveTowards (gameObject.transform.localPosition, wayPoints [index].position, step);
+			gameObject.transform.localPosition = Vector3.MoveTowards (gameObject.transform.localPosition, wayPoints [index].localPosition, step);
 		}
 
 		public void end ()
