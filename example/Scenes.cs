@@ -411,7 +411,7 @@ public static class Scenes
 		spawner.Liftables = Obj("Liftables");
 
 		// The scripted walker, its way points and the camera follower.
-		JuqQngNPC walker = Obj("Walker", null, true, 200, 31.17f, -255).AddComponent<JuqQngNPC>();
+		JuQingNPC walker = Obj("Walker", null, true, 200, 31.17f, -255).AddComponent<JuQingNPC>();
 		walker.tag = "JQNPC";
 		walker.gameObject.AddComponent<Animator>();
 		walker.gameObject.AddComponent<Rigidbody>();

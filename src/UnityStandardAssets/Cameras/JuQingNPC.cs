@@ -6,7 +6,7 @@ namespace UnityStandardAssets.Cameras
 	/// Scripted walker. While Pengzhuang.ins.isbook is set, it walks the wayPoints with a
 	/// per-waypoint action, then goes to a fixed end point, plays death and destroys itself.
 	/// </summary>
-	public class JuqQngNPC : MonoBehaviour
+	public class JuQingNPC : MonoBehaviour
 	{
 		public Transform[] wayPoints;
 		private int index;
