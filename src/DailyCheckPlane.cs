@@ -47,26 +47,25 @@ public class DailyCheckPlane : MonoBehaviour
 
 	private void Awake()
 	{
-		reviceButton = base.transform.Find("Bg/bottomButton").GetComponent<Button>();
+		reviceButton = transform.Find("Bg/bottomButton").GetComponent<Button>();
 		reviceButton.onClick.AddListener(OnSignClick);
-		doublereviceButton = base.transform.Find("Bg/DoubleButton").GetComponent<Button>();
+		doublereviceButton = transform.Find("Bg/DoubleButton").GetComponent<Button>();
 		doublereviceButton.onClick.AddListener(OnSignClick2);
 		doublereviceButton.onClick.AddListener(delegate { doublereviceButton.gameObject.SetActive(false); });
 		reviceText = reviceButton.transform.GetChild(0).GetComponent<Text>();
-		string path = "UI/CheckOK";
-		OkImg = (Resources.Load(path, typeof(Sprite)) as Sprite);
+		OkImg = Resources.Load<Sprite>("UI/CheckOK");
 		loadUi();
 		// This needs loadUi to have filled mList first. Tile i stands for day i+1, so the first
 		// SignNum tiles get the claimed check mark.
-		if (PlayerPrefs.GetInt("SignNum", 0) > 0)
+		if (PlayerPrefs.GetInt(SignNumPrefs, 0) > 0)
 		{
-			Debug.Log("签到次数" + PlayerPrefs.GetInt("SignNum", 0));
-			for (int i = 0; i < PlayerPrefs.GetInt("SignNum", 0); i++)
+			Debug.Log("签到次数" + PlayerPrefs.GetInt(SignNumPrefs, 0));
+			for (int i = 0; i < PlayerPrefs.GetInt(SignNumPrefs, 0); i++)
 			{
-				GameObject gameObject = mList[i];
-				gameObject.transform.GetChild(2).GetComponent<Image>().sprite = OkImg;
-				gameObject.transform.GetChild(2).transform.localPosition = new Vector3(0f, 2.26f, 0f);
-				gameObject.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 129f);
+				GameObject tile = mList[i];
+				tile.transform.GetChild(2).GetComponent<Image>().sprite = OkImg;
+				tile.transform.GetChild(2).transform.localPosition = new Vector3(0f, 2.26f, 0f);
+				tile.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 129f);
 			}
 		}
 	}
@@ -77,52 +76,50 @@ public class DailyCheckPlane : MonoBehaviour
 		// 1].
 		for (int i = 0; i < 30; i++)
 		{
-			int num = i + 1;
-			instance = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/Signin"));
+			int day = i + 1;
+			instance = Instantiate(Resources.Load<GameObject>("UI/Signin"));
 			instance.transform.parent = Parentobj.transform;
-			instance.name = num.ToString();
-			instance.transform.GetChild(0).GetComponent<Text>().text = num + "天";
+			instance.name = day.ToString();
+			instance.transform.GetChild(0).GetComponent<Text>().text = day + "天";
 			instance.GetComponent<Button>().enabled = false;
 			// These coin labels must match the amounts OnSignClick grants for the same day.
-			if (num == 1)
+			if (day == 1)
 			{
 				instance.transform.GetChild(1).GetComponent<Text>().text = "1000";
 			}
-			else if (num == 2)
+			else if (day == 2)
 			{
 				instance.transform.GetChild(1).GetComponent<Text>().text = "2000";
 			}
-			else if (num == 3)
+			else if (day == 3)
 			{
 				// Only the day 3 and day 7 tiles stay clickable. They open the BG1 and BG panels
 				// and show an icon instead of a coin label.
 				instance.GetComponent<Button>().enabled = true;
 				instance.GetComponent<Button>().onClick.AddListener(OnOpenBg3);
-				string path = "UI/3";
-				Tab3Img = (Resources.Load(path, typeof(Sprite)) as Sprite);
+				Tab3Img = Resources.Load<Sprite>("UI/3");
 				instance.transform.GetChild(2).GetComponent<Image>().transform.localPosition = new Vector3(0f, 7.8f, 0f);
 				instance.transform.GetChild(2).GetComponent<Image>().GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 80f);
 				instance.transform.GetChild(2).GetComponent<Image>().sprite = Tab3Img;
 				instance.transform.GetChild(1).GetComponent<Text>().gameObject.SetActive(false);
 			}
-			else if (num == 4)
+			else if (day == 4)
 			{
 				instance.transform.GetChild(1).GetComponent<Text>().text = "3000";
 			}
-			else if (num == 5)
+			else if (day == 5)
 			{
 				instance.transform.GetChild(1).GetComponent<Text>().text = "4000";
 			}
-			else if (num == 6)
+			else if (day == 6)
 			{
 				instance.transform.GetChild(1).GetComponent<Text>().text = "5000";
 			}
-			else if (num == 7)
+			else if (day == 7)
 			{
 				instance.GetComponent<Button>().enabled = true;
 				instance.GetComponent<Button>().onClick.AddListener(OnOpenBg);
-				string path2 = "UI/5";
-				Tab3Img = (Resources.Load(path2, typeof(Sprite)) as Sprite);
+				Tab3Img = Resources.Load<Sprite>("UI/5");
 				instance.transform.GetChild(2).GetComponent<Image>().transform.localPosition = new Vector3(0f, 7.8f, 0f);
 				instance.transform.GetChild(2).GetComponent<Image>().GetComponent<RectTransform>().sizeDelta = new Vector2(80f, 80f);
 				instance.transform.GetChild(2).GetComponent<Image>().sprite = Tab3Img;
@@ -139,17 +136,17 @@ public class DailyCheckPlane : MonoBehaviour
 	private void OnEnable()
 	{
 		today = DateTime.Now;
-		signNum = PlayerPrefs.GetInt("SignNum", 0);
+		signNum = PlayerPrefs.GetInt(SignNumPrefs, 0);
 		// With no saved date, this falls back to DateTime.MinValue, so the first opening counts as
 		// a new day and is claimable.
-		lastDay = DateTime.Parse(PlayerPrefs.GetString("lastDay", DateTime.MinValue.ToString()));
+		lastDay = DateTime.Parse(PlayerPrefs.GetString(SignDataPrefs, DateTime.MinValue.ToString()));
 		if (IsOneDay())
 		{
 			Debug.Log("可以领取！");
 			// Once day 30 has been claimed, the next claim starts again from day 1.
 			if (signNum >= 30)
 			{
-				PlayerPrefs.DeleteKey("SignNum");
+				PlayerPrefs.DeleteKey(SignNumPrefs);
 				signNum = 0;
 			}
 			isShowTime = false;
@@ -196,21 +193,19 @@ public class DailyCheckPlane : MonoBehaviour
 		signNum++;
 		Debug.Log("领取次数 " + signNum);
 		lastDay = today;
-		PlayerPrefs.SetString("lastDay", today.ToString());
-		PlayerPrefs.SetInt("SignNum", signNum);
-		GameObject gameObject = mList[signNum - 1];
-		gameObject.transform.GetChild(2).GetComponent<Image>().sprite = OkImg;
-		gameObject.transform.GetChild(2).transform.localPosition = new Vector3(0f, 2.26f, 0f);
-		gameObject.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 129f);
+		PlayerPrefs.SetString(SignDataPrefs, today.ToString());
+		PlayerPrefs.SetInt(SignNumPrefs, signNum);
+		GameObject tile = mList[signNum - 1];
+		tile.transform.GetChild(2).GetComponent<Image>().sprite = OkImg;
+		tile.transform.GetChild(2).transform.localPosition = new Vector3(0f, 2.26f, 0f);
+		tile.transform.GetChild(2).GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 129f);
 		if (signNum == 1)
 		{
-			int rewardCoin = GameData.GetRewardCoin() + 1000;
-			GameData.SetRewardCoin(rewardCoin);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 1000);
 		}
 		else if (signNum == 2)
 		{
-			int rewardCoin2 = GameData.GetRewardCoin() + 2000;
-			GameData.SetRewardCoin(rewardCoin2);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 2000);
 		}
 		else if (signNum == 3)
 		{
@@ -218,18 +213,15 @@ public class DailyCheckPlane : MonoBehaviour
 		}
 		else if (signNum == 4)
 		{
-			int rewardCoin3 = GameData.GetRewardCoin() + 3000;
-			GameData.SetRewardCoin(rewardCoin3);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 3000);
 		}
 		else if (signNum == 5)
 		{
-			int rewardCoin4 = GameData.GetRewardCoin() + 4000;
-			GameData.SetRewardCoin(rewardCoin4);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 4000);
 		}
 		else if (signNum == 6)
 		{
-			int rewardCoin5 = GameData.GetRewardCoin() + 5000;
-			GameData.SetRewardCoin(rewardCoin5);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 5000);
 		}
 		else if (signNum == 7)
 		{
@@ -237,8 +229,7 @@ public class DailyCheckPlane : MonoBehaviour
 		}
 		else
 		{
-			int rewardCoin6 = GameData.GetRewardCoin() + 10000;
-			GameData.SetRewardCoin(rewardCoin6);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 10000);
 		}
 	}
 
@@ -250,13 +241,11 @@ public class DailyCheckPlane : MonoBehaviour
 	{
 		if (signNum == 1)
 		{
-			int rewardCoin = GameData.GetRewardCoin() + 2000;
-			GameData.SetRewardCoin(rewardCoin);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 2000);
 		}
 		else if (signNum == 2)
 		{
-			int rewardCoin2 = GameData.GetRewardCoin() + 4000;
-			GameData.SetRewardCoin(rewardCoin2);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 4000);
 		}
 		else if (signNum == 3)
 		{
@@ -264,18 +253,15 @@ public class DailyCheckPlane : MonoBehaviour
 		}
 		else if (signNum == 4)
 		{
-			int rewardCoin3 = GameData.GetRewardCoin() + 6000;
-			GameData.SetRewardCoin(rewardCoin3);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 6000);
 		}
 		else if (signNum == 5)
 		{
-			int rewardCoin4 = GameData.GetRewardCoin() + 8000;
-			GameData.SetRewardCoin(rewardCoin4);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 8000);
 		}
 		else if (signNum == 6)
 		{
-			int rewardCoin5 = GameData.GetRewardCoin() + 10000;
-			GameData.SetRewardCoin(rewardCoin5);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 10000);
 		}
 		else if (signNum == 7)
 		{
@@ -283,8 +269,7 @@ public class DailyCheckPlane : MonoBehaviour
 		}
 		else
 		{
-			int rewardCoin6 = GameData.GetRewardCoin() + 20000;
-			GameData.SetRewardCoin(rewardCoin6);
+			GameData.SetRewardCoin(GameData.GetRewardCoin() + 20000);
 		}
 	}
 
@@ -309,7 +294,7 @@ public class DailyCheckPlane : MonoBehaviour
 
 	public void OnClose()
 	{
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void OnOpenBg()
