@@ -86,28 +86,28 @@ public class Elves : MonoBehaviour
 		// ahead on z.
 		if (ElvesType != 4)
 		{
-			base.transform.position = new Vector3(Player.transform.position.x, Player.transform.position.y + 2f, Player.transform.position.z + 2f);
+			transform.position = new Vector3(Player.transform.position.x, Player.transform.position.y + 2f, Player.transform.position.z + 2f);
 		}
-		hud = UnityEngine.Object.FindObjectOfType<HealthController>();
-		hud1 = UnityEngine.Object.FindObjectOfType<Hudscript>();
+		hud = FindObjectOfType<HealthController>();
+		hud1 = FindObjectOfType<Hudscript>();
 		rd = GetComponent<Rigidbody>();
 		anim = GetComponent<Animator>();
 		// Each type creates its own HP bar under the gameplay UI, tracking obj.
 		if (ElvesType == 1)
 		{
-			instance1 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
+			instance1 = Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
 			instance1.transform.parent = hud1.gameplayUI.transform;
 			instance1.GetComponent<HpFollow>().target = obj;
 		}
 		else if (ElvesType == 2)
 		{
-			instance2 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
+			instance2 = Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
 			instance2.transform.parent = hud1.gameplayUI.transform;
 			instance2.GetComponent<HpFollow>().target = obj;
 		}
 		else if (ElvesType == 3)
 		{
-			instance3 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
+			instance3 = Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
 			instance3.transform.parent = hud1.gameplayUI.transform;
 			instance3.GetComponent<HpFollow>().target = obj;
 		}
@@ -124,28 +124,28 @@ public class Elves : MonoBehaviour
 				// HousesBossBool is set.
 				if (HousesBoss != null && !HousesBossBool)
 				{
-					base.transform.LookAt(new Vector3(HousesBoss.transform.position.x, HousesBoss.transform.position.y + 1f, HousesBoss.transform.position.z + 2f));
-					float num = Vector3.Distance(base.transform.position, HousesBoss.transform.position);
-					float num2 = Vector3.Distance(base.transform.position, Player.transform.position);
+					transform.LookAt(new Vector3(HousesBoss.transform.position.x, HousesBoss.transform.position.y + 1f, HousesBoss.transform.position.z + 2f));
+					float bossDistance = Vector3.Distance(transform.position, HousesBoss.transform.position);
+					float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
 					// Movement stops within 3 units so the companion doesn't walk into the target.
-					if (num >= 3f)
+					if (bossDistance >= 3f)
 					{
-						base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
+						transform.position += transform.forward * movementSpeed * Time.deltaTime;
 					}
 					// The boss is attacked only while the player is within ScopeDistance (30
 					// units).
-					if (num2 <= ScopeDistance)
+					if (playerDistance <= ScopeDistance)
 					{
 						CircleRange(HousesBoss, 0f, 20f);
 					}
 				}
 				else
 				{
-					base.transform.LookAt(new Vector3(Enemy.transform.position.x, Enemy.transform.position.y + 2f, Enemy.transform.position.z + 2f));
-					float num3 = Vector3.Distance(base.transform.position, Enemy.transform.position);
-					if (num3 >= 3f)
+					transform.LookAt(new Vector3(Enemy.transform.position.x, Enemy.transform.position.y + 2f, Enemy.transform.position.z + 2f));
+					float enemyDistance = Vector3.Distance(transform.position, Enemy.transform.position);
+					if (enemyDistance >= 3f)
 					{
-						base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
+						transform.position += transform.forward * movementSpeed * Time.deltaTime;
 					}
 					// This runs every frame while an enemy exists; one AttackEnemy waits 0.5 s at a
 					// time.
@@ -155,14 +155,14 @@ public class Elves : MonoBehaviour
 			else if (HousesBoss != null && !HousesBossBool)
 			{
 				Debug.Log("=====");
-				base.transform.LookAt(new Vector3(HousesBoss.transform.position.x, HousesBoss.transform.position.y + 1f, HousesBoss.transform.position.z + 2f));
-				float num4 = Vector3.Distance(base.transform.position, HousesBoss.transform.position);
-				float num5 = Vector3.Distance(base.transform.position, Player.transform.position);
-				if (num4 >= 3f)
+				transform.LookAt(new Vector3(HousesBoss.transform.position.x, HousesBoss.transform.position.y + 1f, HousesBoss.transform.position.z + 2f));
+				float bossDistance = Vector3.Distance(transform.position, HousesBoss.transform.position);
+				float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
+				if (bossDistance >= 3f)
 				{
-					base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
+					transform.position += transform.forward * movementSpeed * Time.deltaTime;
 				}
-				if (num5 <= ScopeDistance)
+				if (playerDistance <= ScopeDistance)
 				{
 					CircleRange(HousesBoss, 0f, 20f);
 				}
@@ -178,23 +178,23 @@ public class Elves : MonoBehaviour
 					anim.SetBool("run", true);
 				}
 				AttackSystem.GetComponent<ParticleSystem>().Stop();
-				base.transform.LookAt(new Vector3(PosX, Player.transform.position.y + 2f, Player.transform.position.z + 2f));
-				float num6 = Vector3.Distance(base.transform.position, Player.transform.position);
-				if (num6 >= 7f)
+				transform.LookAt(new Vector3(PosX, Player.transform.position.y + 2f, Player.transform.position.z + 2f));
+				float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
+				if (playerDistance >= 7f)
 				{
-					base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
+					transform.position += transform.forward * movementSpeed * Time.deltaTime;
 				}
 			}
 		}
 		else if (ElvesType == 2)
 		{
-			base.transform.LookAt(new Vector3(Player.transform.position.x + 2f, Player.transform.position.y + 2f, Player.transform.position.z + 2f));
-			float num7 = Vector3.Distance(base.transform.position, Player.transform.position);
+			transform.LookAt(new Vector3(Player.transform.position.x + 2f, Player.transform.position.y + 2f, Player.transform.position.z + 2f));
+			float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
 			// The healer keeps within 8 units of the player and checks the player's health every
 			// frame.
-			if (num7 >= 8f)
+			if (playerDistance >= 8f)
 			{
-				base.transform.position += base.transform.forward * movementSpeed * Time.deltaTime;
+				transform.position += transform.forward * movementSpeed * Time.deltaTime;
 			}
 			Treatment();
 		}
@@ -208,13 +208,13 @@ public class Elves : MonoBehaviour
 			// height pinned to 12.57.
 			if (NPC.IsIronManNpc)
 			{
-				base.transform.LookAt(Player.transform.position);
-				float num8 = Vector3.Distance(base.transform.position, Player.transform.position);
-				if (num8 < 10f)
+				transform.LookAt(Player.transform.position);
+				float playerDistance = Vector3.Distance(transform.position, Player.transform.position);
+				if (playerDistance < 10f)
 				{
 					AttackSystem.GetComponent<ParticleSystem>().Play(true);
 					IronManTime += Time.deltaTime;
-					base.transform.position = new Vector3(base.transform.position.x, 12.57f, base.transform.position.z);
+					transform.position = new Vector3(transform.position.x, 12.57f, transform.position.z);
 					anim.SetBool("attack", true);
 					if (IronManTime > 1f)
 					{
@@ -227,10 +227,10 @@ public class Elves : MonoBehaviour
 			{
 				PlayerPrefs.SetInt("IronManElves", 1);
 				ElvesType = 3;
-				instance3 = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
+				instance3 = Instantiate(Resources.Load<GameObject>("UI/ElvesBar"));
 				instance3.transform.parent = hud1.gameplayUI.transform;
 				instance3.GetComponent<HpFollow>().target = obj;
-				Hudscript.inst.ElvesList.Add(base.gameObject);
+				Hudscript.inst.ElvesList.Add(gameObject);
 			}
 		}
 	}
@@ -326,11 +326,11 @@ public class Elves : MonoBehaviour
 		}
 		else if (ElvesType == 3)
 		{
-			if (base.gameObject.name == "IronMan1")
+			if (gameObject.name == "IronMan1")
 			{
 				PosX = obj.transform.position.x - 5f;
 			}
-			else if (base.gameObject.name == "IronMan2")
+			else if (gameObject.name == "IronMan2")
 			{
 				PosX = obj.transform.position.x - 4f;
 			}
