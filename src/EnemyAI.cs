@@ -45,21 +45,20 @@ public class EnemyAI : MonoBehaviour
 
 	private void Update()
 	{
-		Vector3 vector = Player.transform.position - base.transform.position;
-		float b = Vector3.Angle(vector, base.transform.forward);
-		distanceE = Vector3.Distance(Player.transform.position, base.transform.position);
+		Vector3 toPlayer = Player.transform.position - transform.position;
+		distanceE = Vector3.Distance(Player.transform.position, transform.position);
 		// Once the player comes within followThreshold, isAlert stays true and the chase never
 		// stops.
-		if (Vector3.Distance(Player.transform.position, base.transform.position) < followThreshold || isAlert)
+		if (distanceE < followThreshold || isAlert)
 		{
 			isAlert = true;
-			vector.y = 0f;
+			toPlayer.y = 0f;
 			// y is zeroed so the enemy turns only around the vertical axis. A factor of 0.01 per
 			// frame gives a slow turn.
-			base.transform.rotation = Quaternion.Slerp(base.transform.rotation, Quaternion.LookRotation(vector), 0.01f);
+			transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(toPlayer), 0.01f);
 			navComponent.SetDestination(Player.transform.position);
 			anim.SetBool("isIdle", false);
-			if (vector.magnitude > attackThreshold)
+			if (toPlayer.magnitude > attackThreshold)
 			{
 				anim.SetBool("isRunning", true);
 				anim.SetBool("isIdle", false);
@@ -69,7 +68,7 @@ public class EnemyAI : MonoBehaviour
 			{
 				isAttacking = false;
 				Invoke("DisableisAttack", 1f);
-				base.gameObject.transform.LookAt(Player.transform.position);
+				transform.LookAt(Player.transform.position);
 				Attack();
 				anim.SetBool("isRunning", false);
 			}
@@ -84,7 +83,7 @@ public class EnemyAI : MonoBehaviour
 
 	public void bloodsplatter()
 	{
-		UnityEngine.Object.Instantiate(bloodSplashEffect, mouth.transform.position, Quaternion.identity);
+		Instantiate(bloodSplashEffect, mouth.transform.position, Quaternion.identity);
 	}
 
 	private void DisableisAttack()
@@ -95,8 +94,7 @@ public class EnemyAI : MonoBehaviour
 	private void Attack()
 	{
 		// The integer Random.Range excludes its upper bound, so this picks 0, 1 or 2.
-		int num = Random.Range(0, 3);
-		switch (num)
+		switch (Random.Range(0, 3))
 		{
 		case 0:
 			anim.SetBool("isAttacking", true);
