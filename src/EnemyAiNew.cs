@@ -221,14 +221,14 @@ public class EnemyAiNew : MonoBehaviour {
                 this.transform.LookAt(new Vector3(Player.transform.position.x + 2, 11, Player.transform.position.z + 1));
                // This local shadows the distance field inside this branch.
                float distance = Vector3.Distance(transform.position, Player.transform.position);
-                float aa = Vector3.Distance(EnemyObj.transform.position, Player.transform.position);
+                float enemyDistance = Vector3.Distance(EnemyObj.transform.position, Player.transform.position);
                 if (distance >= 8)
                 {
                     this.transform.position += transform.forward * movementSpeed * Time.deltaTime;
                     anim.SetBool("runbool", true);
                     anim.SetBool("idlebool", false);
                 }
-                else if(aa <= 4)
+                else if(enemyDistance <= 4)
                 {
                     if (hitInfo.transform != null)
                     {

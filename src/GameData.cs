@@ -9,8 +9,7 @@ public class GameData : MonoBehaviour {
     /// Values persist in PlayerPrefs. A missing key reads as mission 1, level 1 and 100 coins.
     /// </summary>
     public static int GetCurrentMission() {
-        int mission = PlayerPrefs.GetInt(currentMission,1);
-        return mission;
+        return PlayerPrefs.GetInt(currentMission,1);
     }
 
     public static void SetCurrentMission(int value) {
@@ -23,8 +22,7 @@ public class GameData : MonoBehaviour {
 
     public static int GetCurrentLevel()
     {
-        int level = PlayerPrefs.GetInt(currentLevel, 1);
-        return level;
+        return PlayerPrefs.GetInt(currentLevel, 1);
     }
 
     public static void SetCurrentLevel(int value) {
@@ -35,8 +33,7 @@ public class GameData : MonoBehaviour {
     }
     
     public static int GetRewardCoin() {
-        int coin = PlayerPrefs.GetInt(TotalReward, 100);
-        return coin;
+        return PlayerPrefs.GetInt(TotalReward, 100);
     }
 
     public static void SetRewardCoin(int value) {

@@ -146,7 +146,7 @@ public class HealthController : MonoBehaviour
             else//玩家
             {
                 hud.UpdateHealthBar(power);//玩家当前Ui的血量初始化
-                GameObject bs = Instantiate(bloodStain, playerMouth.transform.position,playerMouth.transform.rotation) as GameObject;//敌人位置直接复制物体
+                Instantiate(bloodStain, playerMouth.transform.position,playerMouth.transform.rotation);//敌人位置直接复制物体
             }
             // Starts the 1 s hit cooldown that DisableIsHit ends.
             isHit = false;
@@ -161,8 +161,7 @@ public class HealthController : MonoBehaviour
                 {//敌人死亡记录击杀人数
                     // The kill count persists across sessions and counts only deaths from "Enemy"
                     // damage.
-                    var number = PlayerPrefs.GetInt("DeadEnemy") + 1;
-                    PlayerPrefs.SetInt("DeadEnemy", number);
+                    PlayerPrefs.SetInt("DeadEnemy", PlayerPrefs.GetInt("DeadEnemy") + 1);
                 }
                 anim.SetBool("isDead", true);
                 if (GetComponent<bl_MiniMapItem>())

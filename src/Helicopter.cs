@@ -65,22 +65,21 @@ public class Helicopter : MonoBehaviour
     void ScopeIsAnimal()
     {
         float distance = Vector3.Distance(transform.position, Player.transform.position);
-        Vector3 aaa = transform.rotation * Vector3.forward * 5;//玩家绘制射线
-        Vector3 bbb = Player.transform.position - transform.position;//这里必须是敌人的位置减去角色的位置
-        Debug.DrawLine(transform.position, aaa, Color.red);//绘制射线
+        Vector3 forward = transform.rotation * Vector3.forward * 5;//玩家绘制射线
+        Vector3 toPlayer = Player.transform.position - transform.position;//这里必须是敌人的位置减去角色的位置
+        Debug.DrawLine(transform.position, forward, Color.red);//绘制射线
         Debug.DrawLine(transform.position, Player.transform.position, Color.green);//绘制射线连接直升机朝向玩家
-        float jiaodu = Mathf.Acos(Vector3.Dot(aaa.normalized, bbb.normalized)) * Mathf.Rad2Deg;
-        float distance1 = Vector3.Distance(Player.transform.position, transform.position);//直升机距离**********
+        float jiaodu = Mathf.Acos(Vector3.Dot(forward.normalized, toPlayer.normalized)) * Mathf.Rad2Deg;
         // Beyond 25 it flies toward the player at a fixed height of 22. Between 10 and 25 it homes
         // in fully only if the player is at y 11 or above; otherwise pitch and roll are levelled.
-        if (distance1 > 25)
+        if (distance > 25)
         {
             transform.LookAt(new Vector3(Player.transform.position.x,22,Player.transform.position.z));
             this.transform.position += transform.forward * movementSpeed * Time.deltaTime;
         }
         else
         {
-            if (distance1 > 10 && Player.transform.position.y >= 11)
+            if (distance > 10 && Player.transform.position.y >= 11)
             {
                 transform.LookAt(new Vector3(Player.transform.position.x, Player.transform.position.y, Player.transform.position.z));
                 this.transform.position += transform.forward * movementSpeed * Time.deltaTime; 
@@ -222,9 +221,8 @@ public class Helicopter : MonoBehaviour
     void particleDestroy()
     {
         //粒子播放完毕增加消灭直升机数量
-        var FellingHelicopter=PlayerPrefs.GetInt("FellingHelicopter")+1;
         // The downed-helicopter count persists, and the object is removed 10 s later.
-        PlayerPrefs.SetInt("FellingHelicopter", FellingHelicopter);
+        PlayerPrefs.SetInt("FellingHelicopter", PlayerPrefs.GetInt("FellingHelicopter") + 1);
         Destroy(this.gameObject,10);
     }
     void Destruction_1()
@@ -239,7 +237,7 @@ public class Helicopter : MonoBehaviour
     {//玩家直接消灭ELV,减少瑾衣然后爆炸
         obj.GetComponent<Elves>().Hp--;
         // Each hit removes 1/30 of the bar, so 30 hits empty a bar that started full.
-        float hp = 1.0f / (float)30;
+        float hp = 1.0f / 30;
         if (intType==1)
         {
             obj.GetComponent<Elves>().instance1.GetComponent<HpFollow>().imagebar.fillAmount = obj.GetComponent<Elves>().instance1.GetComponent<HpFollow>().imagebar.fillAmount - hp;//新算法

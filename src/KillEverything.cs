@@ -132,7 +132,7 @@ public class KillEverything : MonoBehaviour
 				Debug.LogError ("Car detected"+diduizhi);
 				// The car must carry NavMeshMovementTraffic with a DestructionPrefab; the wreck
 				// takes its position and rotation.
-				GameObject destructionReplacement = (GameObject)Instantiate (other.GetComponent<NavMeshMovementTraffic> ().DestructionPrefab, other.transform.position, other.transform.rotation);
+				Instantiate (other.GetComponent<NavMeshMovementTraffic> ().DestructionPrefab, other.transform.position, other.transform.rotation);
 				CarExplosion.Play ();
 				Destroy (other.gameObject);
 		}

@@ -21,7 +21,7 @@ public class LevelSpawner : MonoBehaviour
 	// Use this for initialization
 	void Awake ()
 	{
-		hud = FindObjectOfType (typeof(Hudscript)) as Hudscript;
+		hud = FindObjectOfType<Hudscript> ();
 		// Constants are static, so they are reset here to keep a replayed scene from inheriting
 		// the last run.
 		Constants.levelComplete = false;
@@ -62,11 +62,11 @@ public class LevelSpawner : MonoBehaviour
 	{
 		
 		string levelName = "lvl" + 21;
-		levelDef = (Resources.Load ("LevelDetails/" + levelName, typeof(GameObject)) as GameObject).GetComponent<LevelDetails> ();
+		levelDef = Resources.Load<GameObject> ("LevelDetails/" + levelName).GetComponent<LevelDetails> ();
 		int zhijian = 0;
 		foreach (GangstersData gangster in levelDef.gangsters) {
 			zhijian += 3;
-			GameObject gangstersInstance = (GameObject)Instantiate (GangsterJiangcha);
+			GameObject gangstersInstance = Instantiate (GangsterJiangcha);
 			gangstersInstance.transform.localPosition = new Vector3 (Player [Constants.selectedCharacter].transform.localPosition.x + zhijian,
 				Player [Constants.selectedCharacter].transform.localPosition.y, Player [Constants.selectedCharacter].transform.localPosition.z - zhijian);
 			gangstersInstance.transform.rotation = gangster.transform.rotation;
@@ -79,7 +79,7 @@ public class LevelSpawner : MonoBehaviour
 	void Spawning ()
 	{
 		// Level N must exist as Resources/LevelDetails/lvlN with a LevelDetails component.
-		levelDef = (Resources.Load ("LevelDetails/" + "lvl" + Constants.selectedLevel, typeof(GameObject)) as GameObject).GetComponent<LevelDetails> ();
+		levelDef = Resources.Load<GameObject> ("LevelDetails/" + "lvl" + Constants.selectedLevel).GetComponent<LevelDetails> ();
 		Player [Constants.selectedCharacter].SetActive (true);
 		Player [Constants.selectedCharacter].transform.position = levelDef.player.position;
 		Player [Constants.selectedCharacter].transform.rotation = levelDef.player.rotation;
@@ -88,13 +88,13 @@ public class LevelSpawner : MonoBehaviour
 		// GetInt returns 0 when RoleTime is unset, leaving the plain level timer.
 		hud.totalTime = levelDef.timer + PlayerPrefs.GetInt ("RoleTime");
 		foreach (EnemyData enemy in levelDef.enemies) {
-								GameObject enemyInstance = (GameObject)Instantiate (Enemy);
+								GameObject enemyInstance = Instantiate (Enemy);
 								enemyInstance.transform.position = enemy.transform.position;
 								enemyInstance.transform.rotation = enemy.transform.rotation;
 								enemyInstance.GetComponent<HealthController> ().power = enemy.health;
 		}
 		foreach (GangstersData gangster in levelDef.gangsters) {
-								GameObject gangstersInstance = (GameObject)Instantiate (Gangster);
+								GameObject gangstersInstance = Instantiate (Gangster);
 								gangstersInstance.transform.position = gangster.transform.position;
 								gangstersInstance.transform.rotation = gangster.transform.rotation;
 								gangstersInstance.GetComponent<HealthController> ().power = gangster.health;

@@ -39,7 +39,7 @@ public class instructions : MonoBehaviour
 		gamescreen.SetActive (true);
 		controlFreakUI.SetActive (true);
 		foreach (EnemyAI enemy in enemies) {
-			enemy.GetComponent<EnemyAI> ().enabled = true;
+			enemy.enabled = true;
 			enemy.GetComponent<UnityEngine.AI.NavMeshAgent> ().enabled = true;
 		}
 	}
